@@ -169,6 +169,7 @@ public class GameManager : MonoBehaviour
                 // starting it; recording begins with the first pad tap.
                 state = GameState.WaitingForRecord;
                 recordButtonAnimator.SetBool("Waiting", true);
+                RefreshText();
                 break;
             case GameState.WaitingForRecord:
                 break;

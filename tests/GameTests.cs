@@ -57,7 +57,12 @@ public class GameTests
     [Fact]
     public void RecordingEndsWithThePlayButtonOrWhenTheSandRunsOut()
     {
-        Play("play", "1", "2", "wait 1", "3");
+        Play("play");
+        Assert.Equal("Record a challenge!", Prompt);
+        Play("play");
+        Assert.Equal(State.WaitingForRecord, Scenes.game.state);
+        Assert.Equal("Record a challenge!", Prompt);
+        Play("1", "2", "wait 1", "3");
         Assert.Equal("Recording...", Prompt);
         Assert.True(Scenes.hourglass.sandLine.activeSelf);
         Assert.Equal(3, Scenes.patterns.pattern.Count);
