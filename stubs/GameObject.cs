@@ -95,11 +95,9 @@ namespace UnityEngine
         public float y;
         public float z;
 
-        public Vector3(float x, float y, float z)
+        public Vector3(float x, float y, float z) : this()
         {
-            this.x = x;
-            this.y = y;
-            this.z = z;
+            Set(x, y, z);
         }
 
         public void Set(float x, float y, float z)
