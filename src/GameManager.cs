@@ -225,7 +225,7 @@ public class GameManager : MonoBehaviour
         state = GameState.Repeating;
         PatternManager.instance.ResetRepetition();
         // Refills the top from the recorded sand each time, so every repetition and attempt gets
-        // the recorded time plus the extra time.
+        // the recorded time plus the extra time, at most a full hourglass.
         HourglassManager.instance.SetFlipped();
         HourglassManager.instance.Run();
         RefreshText();

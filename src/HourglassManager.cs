@@ -57,9 +57,8 @@ public class HourglassManager : MonoBehaviour
 
     public void SetFlipped()
     {
-        // Clamping is absent: if recorded sand plus extra exceeds maxSand, bottomSand goes
-        // negative and the bottom scale turns negative.
-        topSand = recordedBottomSand + extraTime;
+        // The top holds at most maxSand, so a recording that emptied the hourglass stays in scale.
+        topSand = System.Math.Min(recordedBottomSand + extraTime, maxSand);
         bottomSand = maxSand - topSand;
         isFlipped = true;
     }

@@ -74,6 +74,8 @@ public class GameTests
         Program.Open("MainScreen");
         Play("play", "1", "wait 11");
         Assert.Equal(State.WaitingForRepeat, Scenes.game.state);
+        Assert.Equal(1, Scenes.hourglass.hourglassTop.localScale.y);
+        Assert.Equal(0, Scenes.hourglass.hourglassBottom.localScale.y);
     }
 
     [Fact]
